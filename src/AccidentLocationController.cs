@@ -133,7 +133,7 @@ public class AccidentLocationController : MonoBehaviour {
     }
 
     public void Win() {
-        PlayerPrefs.SetInt("Garage_helper", 0);
+        PlayerPrefs.SetInt("Accident_helper", 0);
         panelPause.SetActive(true);
 
         cars[numSckin1].FinishAnimation();

@@ -66,6 +66,26 @@ public partial class QuitMenu : MonoBehaviour
     }
     #endregion Buttons methods
 
+    /// <summary>
+    /// Shows or hides the menu, unless it is still moving: the panel slides in from MenuShift while the
+    /// backdrop fades to TargetAlpha, and back.
+    /// </summary>
+    public void ShowMenu()
+    {
+        if (isMoving)
+        {
+            return;
+        }
+        isMoving = true;
+        menuShown = !menuShown;
+        BackObject.SetActive(true);
+        PanelRaycaster.enabled = menuShown;
+        seq = DOTween.Sequence();
+        seq.Append(QuitMenuPanel.DOLocalMove(menuShown ? Vector2.zero : MenuShift, AnimationDuration));
+        seq.Join(BackPanel.DOFade(menuShown ? TargetAlpha : 0f, AnimationDuration));
+        seq.OnComplete(dt);
+    }
+
     #region delegated methods
     /// <summary>
     /// Tween completion callback: clears isMoving and hides the backdrop only when the menu ended

@@ -88,8 +88,20 @@ public class Timer : MonoBehaviour
 
 
     /// <summary>
-    /// Kills all three tweens. They are assigned only by code that is not shown here, so calling
-    /// this before a start depends on Kill handling a null tweener.
+    /// Runs the ring, the arrow and the colour down over sizeTime seconds; at zero the game-over panel
+    /// opens.
+    /// </summary>
+    public void StartTimer()
+    {
+
+        tweenCB = DOTween.To(() => AmountFloat, Amount, 0f, sizeTime).SetEase(Ease.Linear).OnComplete(TimeIsOverTable.OpenSettingsPannel).SetLink(gameObject);
+        tweenArrow = arrow.DORotate(Vector3.zero, sizeTime, RotateMode.FastBeyond360).SetEase(Ease.Linear).SetLink(gameObject);
+        tweenColor = timerRing.DOColor(new Color32(255, 0, 0, 255), sizeTime).SetEase(Ease.Linear).SetLink(gameObject);
+
+    }
+
+    /// <summary>
+    /// Kills all three tweens. Calling this before a start depends on Kill handling a null tweener.
     /// </summary>
     public void StopTimer()
     {
