@@ -243,30 +243,32 @@ namespace UnityEngine
             method?.Invoke(b, BindingFlags.DoNotWrapExceptions, null, null, null);
         }
 
+        /// <summary>Every OnDisable runs before any OnDestroy, and both before a component is gone.</summary>
         static void DestroyNow(Object o)
         {
             if (o.destroyed) return;
-            if (o is GameObject go)
+            GameObject go = o as GameObject;
+            Component[] parts = go ? go.components.ToArray() : new[] { (Component)o };
+            if (go) foreach (Transform child in go.transform.children.ToArray()) DestroyNow(child.gameObject);
+            foreach (Behaviour b in parts.OfType<Behaviour>().Where(b => b.onEnabled))
             {
-                foreach (Transform child in go.transform.children.ToArray()) DestroyNow(child.gameObject);
-                foreach (Component c in go.components.ToArray()) DestroyNow(c);
-                go.destroyed = true;
-                objects.Remove(go);
-                if (!ReferenceEquals(go.transform.parentTransform, null)) go.transform.parentTransform.children.Remove(go.transform);
-                return;
+                b.onEnabled = false;
+                Send(b, "OnDisable");
             }
-            if (o is Behaviour b)
+            foreach (Behaviour b in parts.OfType<Behaviour>())
             {
-                if (b.onEnabled)
-                {
-                    b.onEnabled = false;
-                    Send(b, "OnDisable");
-                }
                 if (b.awoken) Send(b, "OnDestroy");
                 behaviours.Remove(b);
             }
-            o.destroyed = true;
-            if (o is Component component && !(o is Transform)) component.gameObject.components.Remove(component);
+            foreach (Component c in parts)
+            {
+                c.destroyed = true;
+                if (!go) c.gameObject.components.Remove(c);
+            }
+            if (!go) return;
+            go.destroyed = true;
+            objects.Remove(go);
+            if (go.transform.parentTransform) go.transform.parentTransform.children.Remove(go.transform);
         }
 
         /// <summary>
