@@ -8,7 +8,6 @@ namespace Spine
     public class TrackEntry
     {
         public string name;
-        public bool loop;
     }
 
     public class AnimationState
@@ -19,12 +18,12 @@ namespace Spine
         public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
         {
             queued.Clear();
-            return current = new TrackEntry { name = animationName, loop = loop };
+            return current = new TrackEntry { name = animationName };
         }
 
         public TrackEntry AddAnimation(int trackIndex, string animationName, bool loop, float delay)
         {
-            TrackEntry entry = new TrackEntry { name = animationName, loop = loop };
+            TrackEntry entry = new TrackEntry { name = animationName };
             if (current == null) current = entry;
             else queued.Add(entry);
             return entry;

@@ -103,11 +103,6 @@ namespace UnityEngine
             foreach (Component c in components) if (c is T found) return found;
             return null;
         }
-
-        public static GameObject Find(string name)
-        {
-            return Engine.objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy);
-        }
     }
 
     public class Component : Object
@@ -115,7 +110,7 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform { get { return gameObject.transform; } }
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-        public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
+        public string tag { get { return gameObject.tag; } }
         public T GetComponent<T>() where T : class { return gameObject.GetComponent<T>(); }
     }
 
