@@ -239,7 +239,7 @@ public class JobTests
         Assert.Equal(17.78f, PNGetScreen.width, 2);
 
         Play.Run("Garage");
-        AnimationsMaps._animator.GetComponent<AnimationsMaps>().PlayAnimation(3);
+        Scene.Get<AnimationsMaps>("map").PlayAnimation(3);
         Assert.Equal(3, Scene.Get<Animator>("map").parameters["AnimNum"]);
         SkeletonAnimation dog = Scene.Get<SkeletonAnimation>("dog");
         dog.SetAnimation("Run", "Idle");

@@ -54,7 +54,6 @@ public class Rules
         Play.Run("AccidentLocation");
         GameObject wheel = AccidentLocationController.Instance.cars[0].parts[0].gameObject;
         Vector3 start = wheel.transform.position;
-        Scene.Drag("Door", Scene.Pos("Door"));
         Play.More("drag " + Scene.At(start) + " " + Scene.At(Scene.Pos("Door")));
         Assert.False(wheel.GetComponent<Part>().IsReady);
         Assert.Equal(start.y, wheel.transform.position.y, 2);
