@@ -96,6 +96,10 @@ public static partial class Host
         over.pannel = (RectTransform)Ui("game_over_panel", over.gameObject).transform;
         over.blocker = Ui("game_over_blocker", over.gameObject);
         timer.TimeIsOverTable = over;
+        GameObject menu = Button("menu", over.pannel.gameObject);
+        GameMode mode = menu.AddComponent<GameMode>();
+        mode.target = SceneLoader.Scenes.MainMenu;
+        OnClick(menu, mode.GoToScene);
         return timer;
     }
 
@@ -208,14 +212,18 @@ public static partial class Host
     class MapClips : MonoBehaviour
     {
         object last;
+        Tween pending;
 
+        /// <summary>Each clip's event fires one second in, unless another clip starts first.</summary>
         void Update()
         {
             GetComponent<Animator>().parameters.TryGetValue("AnimNum", out object clip);
             if (Equals(clip, last)) return;
             last = clip;
-            if (Equals(clip, 1)) DOVirtual.DelayedCall(1, MapController.Instance.SelectMap, false).SetLink(gameObject);
-            if (Equals(clip, 2)) DOVirtual.DelayedCall(1, MapController.Instance.PlayLostAnimation, false).SetLink(gameObject);
+            pending.Kill();
+            if (Equals(clip, 0)) pending = DOVirtual.DelayedCall(1, MapController.Instance.HelperActive, false).SetLink(gameObject);
+            if (Equals(clip, 1)) pending = DOVirtual.DelayedCall(1, MapController.Instance.SelectMap, false).SetLink(gameObject);
+            if (Equals(clip, 2)) pending = DOVirtual.DelayedCall(1, MapController.Instance.PlayLostAnimation, false).SetLink(gameObject);
         }
     }
 

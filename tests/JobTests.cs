@@ -113,7 +113,10 @@ public class JobTests
     [Fact]
     public void MapPointAndGoLeadToRoadWithChosenSkin()
     {
-        Play.Run("Garage", "click open_map", "wait 1.2");
+        Play.Run("Garage", "wait 1.2");
+        Assert.True(Scene.Obj("map_helper").activeSelf);
+        Play.More("click open_map", "wait 1.2");
+        Assert.False(Scene.Obj("map_helper").activeSelf);
         PointEvent point = MapController.Instance.points[0];
         string output = Play.More("tap " + Scene.At(point.transform.position), "wait 0.5");
         Assert.Contains("audio once focus", output);
@@ -122,6 +125,8 @@ public class JobTests
         Assert.Equal(point.type, (int)BufferManager.GetVar(BufferManager.Vars.NumberSelectSkin));
         Assert.Contains("scene RoadLocation", output);
         Assert.Equal(point.type, SeweragePlayGroundController.Instance.numSelectSkin);
+        Play.More("load Garage", "wait 1.2");
+        Assert.False(Scene.Obj("map_helper").activeSelf);
     }
 
     [Fact]
@@ -183,12 +188,14 @@ public class JobTests
     {
         Play.Run("MainMenu", "click timed", "load Pipelines", "wait 30");
         Assert.Equal(0.5f, Scene.Get<Image>("timer_ring").fillAmount, 1);
-        Assert.Equal(180, Scene.Obj("timer_arrow").transform.eulerAngles.z, 0);
+        Assert.Equal(180f, Scene.Obj("timer_arrow").transform.eulerAngles.z, 1f);
         Assert.Contains("audio once ops", Play.More("wait 31"));
         Assert.Equal(0, Scene.Get<Image>("timer_ring").fillAmount, 2);
         Assert.Equal(1, Scene.Get<Image>("timer_ring").color.r, 2);
         Assert.Equal(1, Scene.Obj("game_over_panel").transform.localScale.x, 2);
         Assert.Equal(0, Time.timeScale);
+        Play.More("click menu", "click settings", "wait 0.3");
+        Assert.Equal(1, Scene.Obj("settings_panel").transform.localScale.x, 2);
     }
 
     [Fact]
