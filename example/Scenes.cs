@@ -206,15 +206,15 @@ public static partial class Host
     }
 
     /// <summary>
-    /// Fires the map clips' animation events one second after a clip starts, as the clips would: the
-    /// open clip (1) ends in SelectMap, the close clip (2) in PlayLostAnimation.
+    /// Fires the map clips' animation events one second after a clip starts, unless another clip starts
+    /// first, as the clips would: the idle clip (0) shows the hint, the open clip (1) ends in SelectMap and
+    /// the close clip (2) in PlayLostAnimation.
     /// </summary>
     class MapClips : MonoBehaviour
     {
         object last;
         Tween pending;
 
-        /// <summary>Each clip's event fires one second in, unless another clip starts first.</summary>
         void Update()
         {
             GetComponent<Animator>().parameters.TryGetValue("AnimNum", out object clip);
