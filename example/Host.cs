@@ -92,7 +92,8 @@ public static partial class Host
         Pointer(x2, y2, false);
     }
 
-    static void Pointer(float x, float y, bool down)
+    /// <summary>Sets the pointer at a world point, held or not, and runs a frame.</summary>
+    public static void Pointer(float x, float y, bool down)
     {
         Input.SetPointer(Camera.main.WorldToScreenPoint(new Vector3(x, y)), down);
         Frames(1);

@@ -258,11 +258,9 @@ public class JobTests
         Assert.Contains(new[] { "a", "b" }.GetRandomItem(), new[] { "a", "b" });
 
         BlockerTouchable blocker = new GameObject("blocker", typeof(BoxCollider2D), typeof(BlockerTouchable)).GetComponent<BlockerTouchable>();
-        Input.SetPointer(Camera.main.WorldToScreenPoint(Vector3.zero), true);
-        Host.Frames(1);
+        Host.Pointer(0, 0, true);
         Assert.Same(blocker, Rules.Focused());
-        Input.SetPointer(Camera.main.WorldToScreenPoint(new Vector3(5, 5)), false);
-        Host.Frames(1);
+        Host.Pointer(5, 5, false);
         Assert.Null(Rules.Focused());
     }
 }

@@ -15,12 +15,6 @@ public class Rules
         return (InputBase)typeof(InputManager).GetField("focused", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(InputManager.Instance);
     }
 
-    static void Pointer(float x, float y, bool down)
-    {
-        Input.SetPointer(Camera.main.WorldToScreenPoint(new Vector3(x, y)), down);
-        Host.Frames(1);
-    }
-
     /// <summary>The states a tile reports after each of the given taps.</summary>
     static List<int> Turns(string name, Func<GameObject, int> state, int taps)
     {
@@ -164,16 +158,16 @@ public class Rules
     {
         Play.Run("Push");
         Recorder below = Touchable(0, 0, true), top = Touchable(0, 1, true), other = Touchable(3, 0, false);
-        Pointer(0, 0, true);
-        Pointer(1, 0.5f, true);
+        Host.Pointer(0, 0, true);
+        Host.Pointer(1, 0.5f, true);
         Assert.Equal(1, InputManager.Instance.GetDeltaPosition().x, 3);
         Assert.Equal(0.5f, InputManager.Instance.GetDeltaPosition().y, 3);
-        Pointer(3, 0, false);
+        Host.Pointer(3, 0, false);
         Assert.Equal(Vector3.zero, InputManager.Instance.GetDeltaPosition());
         Assert.Equal("down move up ", top.heard);
         Assert.Equal("", below.heard + other.heard);
-        Pointer(3, 0, true);
-        Pointer(3, 0, false);
+        Host.Pointer(3, 0, true);
+        Host.Pointer(3, 0, false);
         Assert.Equal("down up ", other.heard);
         InputManager.Instance.SetFocus(other);
         InputManager.Instance.SetFocus(below);
