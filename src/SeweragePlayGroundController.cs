@@ -46,7 +46,7 @@ public class SeweragePlayGroundController : MonoBehaviour
 	public RoadSegment[] waters;
 	public RoadSegment [] segments;
 	public DogController dog;
-	Tweener firetween, nitroTween;
+	Tweener firetween, nitroTween, waterTween;
 
 	[Header ("=== Variables ===")]
 	public int numSelectSkin;
@@ -347,8 +347,9 @@ public class SeweragePlayGroundController : MonoBehaviour
 			waters[1].gameObject.SetActive(false);
 		}
 		finishEfects.Stop ();
-		// Int Random.Range gives a goal of 10 to 14.
-		maxCountParts = UnityEngine.Random.Range (10, 15);
+		// Other skins get a goal of 10 to 14; Int Random.Range excludes the top value.
+		if (numSelectSkin != 0)
+			maxCountParts = UnityEngine.Random.Range (10, 15);
 		countPartsText.text = countParts + "/" + maxCountParts;
 		segments [0].Init (numSelectSkin);
 		segments [1].Init (numSelectSkin);
@@ -444,6 +445,8 @@ public class SeweragePlayGroundController : MonoBehaviour
 		case "waterObject":			
 		case "solidObstacles":
 			AudioController.PlaySound ("colision");
+			nitroTween.Kill ();
+			waterTween.Kill ();
 			dog.NitroOff ();
 			DestroyAndFx (ObstacleObject, true);
 			// Stops the road, then ramps back to statRoadSpeed over 5 s; water restarts at 2 and
@@ -470,16 +473,17 @@ public class SeweragePlayGroundController : MonoBehaviour
 			break;
 		case "nitro":
 			AudioController.PlaySound ("acceleration");
-			// Kill stops a running ramp-up before a new one starts.
+			// Kill stops a running ramp before a new one starts.
 			nitroTween.Kill ();
+			waterTween.Kill ();
 			dog.NitroOff ();
 			// Jumps to maxRoadSpeed in 0.1 s, then eases back to statRoadSpeed over 10 s.
 			nitroTween = DOVirtual.Float (speedRoad, maxRoadSpeed, 0.1F, UpdateSpeed).OnComplete (() => {
-				DOVirtual.Float (speedRoad, statRoadSpeed, 10, UpdateSpeed).SetDelay (0.1f).OnComplete (() => {					
+				nitroTween = DOVirtual.Float (speedRoad, statRoadSpeed, 10, UpdateSpeed).SetDelay (0.1f).OnComplete (() => {					
 				});				
 			});
-			DOVirtual.Float (speedWater, 12, 0.5F, UpdateSpeedWater).OnComplete (() => {
-				DOVirtual.Float (speedWater, 7, 10, UpdateSpeedWater).SetDelay (0.1f);
+			waterTween = DOVirtual.Float (speedWater, 12, 0.5F, UpdateSpeedWater).OnComplete (() => {
+				waterTween = DOVirtual.Float (speedWater, 7, 10, UpdateSpeedWater).SetDelay (0.1f);
 			});
 			dog.Nitro(6);
 			DestroyAndFx (ObstacleObject, false);
@@ -487,6 +491,7 @@ public class SeweragePlayGroundController : MonoBehaviour
 		case "horizontalObstacles2":
 			AudioController.PlaySound ("ddlup");
 			nitroTween.Kill ();
+			waterTween.Kill ();
 			dog.NitroOff ();
 			speedRoad = 2;
 			speedWater = 4;
@@ -503,7 +508,7 @@ public class SeweragePlayGroundController : MonoBehaviour
 		countParts++;
 		countPartsText.text = countParts + "/" + maxCountParts;
 		// Uses >= so the goal is met at equality too.
-		if (countParts >= maxCountParts) {
+		if (countParts >= maxCountParts && !isEnd) {
 			isEnd = true;
 			EndLocation ();
 		}

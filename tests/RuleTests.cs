@@ -104,6 +104,11 @@ public class Rules
         Play.More("wait 0.2");
         Assert.Equal(road.maxRoadSpeed, road.speedRoad, 1);
         Assert.Equal(50, road.dog.fire.maxParticles);
+        road.ReactionToObstacles(UnityEngine.Object.Instantiate(road.arrayRoadObjects[0].obstaclePrefabs[0]));
+        Play.More("wait 0.2");
+        Assert.InRange(road.speedRoad, 0, 0.5f);
+        Play.More("wait 5");
+        Assert.Equal(road.statRoadSpeed, road.speedRoad, 1);
 
         road.ReactionToObstacles(UnityEngine.Object.Instantiate(road.arrayRoadObjects[0].partsPrefabs[0].parts[0]));
         Assert.Equal(0, road.countParts);
@@ -199,6 +204,7 @@ public class Rules
         int[] cars = { (int)BufferManager.GetVar(BufferManager.Vars.numCar0), (int)BufferManager.GetVar(BufferManager.Vars.numCar1) };
         Assert.Equal(new[] { 0, 1 }, cars.OrderBy(c => c));
         Assert.Equal(4, SeweragePlayGroundController.Instance.partsCar.Count);
+        Assert.Equal("0/4", Scene.Get<Text>("parts_count").text);
     }
 
     [Fact]
