@@ -4,7 +4,7 @@ using UnityEngine.EventSystems;
 public class CanvasBlocker : MonoBehaviour
 {
 	/// <summary>
-	/// Both enabling and disabling the blocker raise this event with true.
+	/// Enabling the blocker raises this event with true, disabling it with false.
 	/// </summary>
 	public delegate void Callback(bool locked);
 	public static event Callback OnCanvasLocked;
@@ -21,7 +21,7 @@ public class CanvasBlocker : MonoBehaviour
 	void OnDisable()
 	{
 		if (OnCanvasLocked != null) {
-			OnCanvasLocked (true);
+			OnCanvasLocked (false);
 		}
 	}
 

@@ -26,6 +26,7 @@ public class Outline_UN : MonoBehaviour
 	void OnDisable ()
 	{		
 		isEnable = false;
+		UpdateOutline(isEnable);
 	}
 
 	void Update () 

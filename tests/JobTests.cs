@@ -24,12 +24,18 @@ public class JobTests
     [Fact]
     public void SettingsPanelOpensWithBlockerAndBlockerClosesIt()
     {
-        Play.Run("MainMenu", "click settings", "wait 0.3");
+        Play.Run("MainMenu");
+        List<bool> locks = new List<bool>();
+        CanvasBlocker.Callback listener = locks.Add;
+        CanvasBlocker.OnCanvasLocked += listener;
+        Play.More("click settings", "wait 0.3");
         Assert.Equal(1, Scene.Obj("settings_panel").transform.localScale.x, 2);
         Assert.True(Scene.Obj("blocker").activeSelf);
         Play.More("click blocker", "wait 0.3");
+        CanvasBlocker.OnCanvasLocked -= listener;
         Assert.Equal(0, Scene.Obj("settings_panel").transform.localScale.x, 2);
         Assert.False(Scene.Obj("blocker").activeSelf);
+        Assert.Equal(new[] { true, false }, locks);
     }
 
     [Fact]
@@ -233,6 +239,9 @@ public class JobTests
             sprite.GetPropertyBlock(block);
             Assert.Equal(on ? 0 : 1, block.GetFloat("_isEnable"));
         }
+        outline.enabled = false;
+        sprite.GetPropertyBlock(block);
+        Assert.Equal(1, block.GetFloat("_isEnable"));
     }
 
     [Fact]
