@@ -21,7 +21,9 @@ public class outline_res : MonoBehaviour
 	void OnEnable ()
 	{		
 		spriteRenderer = GetComponent<SpriteRenderer>();
-		// A new material on every enable; Shader.Find only finds shaders included in the build.
+		// A new material on every enable, the previous one destroyed; Shader.Find only finds shaders
+		// included in the build.
+		Destroy(tempMaterial);
 		tempMaterial = new Material(Shader.Find("EasySprite2D/Outline_EasyS2D"));
 		GetComponent<Renderer> ().sharedMaterial = tempMaterial;
 		isEnable = true;

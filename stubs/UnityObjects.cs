@@ -242,6 +242,7 @@ namespace UnityEngine
         static void DestroyNow(Object o)
         {
             if (o.destroyed) return;
+            if (!(o is GameObject || o is Component)) { o.destroyed = true; return; }
             GameObject go = o as GameObject;
             Component[] parts = go ? go.components.ToArray() : new[] { (Component)o };
             if (go) foreach (Transform child in go.transform.children.ToArray()) DestroyNow(child.gameObject);
