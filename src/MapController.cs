@@ -117,6 +117,7 @@ public class MapController : MonoBehaviour
                     points[i].HelperMap(false);
                 }
                 
+                selectPoint = point;
                 numSelectionPoint = num;
                 // Go is hidden while the pointer travels and reappears when it arrives.
                 btnGo.SetActive(false);
@@ -180,6 +181,7 @@ public class MapController : MonoBehaviour
     public void CloseMap(int numNextAnimation)
     {
         isOpen = false;
+        selectPoint = null;
         pointer.gameObject.SetActive(false);
         btnBack.SetActive(false);
         btnGo.SetActive(false);

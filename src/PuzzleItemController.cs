@@ -105,19 +105,19 @@ public class PuzzleItemController : MonoBehaviour
         {
             thisCollider.enabled = true;
 
-            // Each release lowers Z by 0.001. For example, after three releases lastZ is -0.003.
-            lastZ -= 0.001f;
-
-            transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y, lastZ);
-
             thisSpriteRenderer.sortingOrder = 2;
 
             if (gesture.pickedObject == gameObject)
             {
 
-                // Only the released piece slides back toward its placeholder. The tween is linked
-                // to the placeholder, so it dies with that object.
-                transform.DOMove(placeholder.position, 0.4f).SetLink(placeholder.gameObject);
+                // Each release lowers Z by 0.001. For example, after three releases lastZ is -0.003.
+                lastZ -= 0.001f;
+
+                transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y, lastZ);
+
+                // Only the released piece slides back toward its placeholder, keeping its Z. The tween
+                // is linked to the placeholder, so it dies with that object.
+                transform.DOMove(new Vector3(placeholder.position.x, placeholder.position.y, transform.position.z), 0.4f).SetLink(placeholder.gameObject);
 
             }
 
